@@ -41,7 +41,7 @@ public class GameControllerScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        int a = Random.Range(0, playerpos.Length - 1);
+        int a = Random.Range(0, playerpos.Length);
         playerobj.transform.position = playerpos[a].transform.position;
         playerobj.transform.rotation = playerpos[a].transform.rotation;
 

@@ -84,6 +84,7 @@ public class LevelResultscript : MonoBehaviour {
     public void share()
     {
         buttonclicksound();
+        Application.OpenURL("mailto:?body=https://play.google.com/store/apps/details?id=" + Application.bundleIdentifier);
     }
 
     public void Home()

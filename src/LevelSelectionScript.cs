@@ -51,7 +51,7 @@ public class LevelSelectionScript : MonoBehaviour {
     public void moregames()
     {
         buttonclicksound();
-
+        Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
     }
 
 

@@ -112,6 +112,6 @@ public class Mainmenuscript : MonoBehaviour {
     public void rate()
     {
         buttonclicksound();
-        Application.OpenURL("");
+        Application.OpenURL("https://play.google.com/store/apps/details?id=" + Application.bundleIdentifier);
     }
 }
