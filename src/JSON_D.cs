@@ -11,6 +11,8 @@ public class JSON_D : MonoBehaviour {
 	/// </summary>
 	public static string onlinecontrol1, onlinecontrol12;
 
+	public string url = "https://content.example/promo/gamesnew.html?token=YOUR_ACCESS_TOKEN";
+
 	IEnumerator Start () {
 
 		//FOR NO INTERNET CONNECTION GO TO MAIN MENU
@@ -21,8 +23,6 @@ public class JSON_D : MonoBehaviour {
 		//FOR INTERNET CONNECTION AVAILABLE
 		if(Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork){
 
-		string url = "https://content.example/promo/gamesnew.html?token=YOUR_ACCESS_TOKEN";
-		
 		WWW www = new WWW(url);
 		
 		yield return www;
