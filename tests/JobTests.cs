@@ -48,7 +48,7 @@ public class JobTests
     // The feed of stubs/promo, its image URLs turned into file URLs of the pictures beside it.
     static string Feed()
     {
-        var feed = Path.GetTempFileName();
+        var feed = Path.Combine(Path.GetTempPath(), "promo-feed.html");
         var text = File.ReadAllText(Path.Combine(PromoFolder(), "gamesnew.html"));
         File.WriteAllText(feed, text.Replace("http://127.0.0.1:8765/", new Uri(PromoFolder() + "/").AbsoluteUri));
         return new Uri(feed).AbsoluteUri;
@@ -209,25 +209,18 @@ public class JobTests
     }
 
     [Fact]
-    public void Results_show_kills_and_reward_then_next_retry_and_home()
+    public void Results_show_kills_and_reward_and_their_buttons_work()
     {
         StartLevel(3, 3);
         Assert.Equal(new[] { "scene LevelResults", "text kills: 0", "text failed kills: 0", "ad banner", "text reward: 200", "log 1", "hidden failed panel" },
             Play("zombieskilled", "wait 3").SkipWhile(line => line != "scene LevelResults"));
         Assert.Equal(new[] { "sound click", "open " + DeveloperStorePage }, Play("moregames"));
+        Assert.Equal(new[] { "sound click", "open mailto:?body=" + GameStorePage }, Play("share"));
         Play("Nextlevel");
         Assert.Equal(("scene GamePlay", 4), (Scene, PlayerPrefs.GetInt("LevelSelect")));
         Play("killed", "retry");
         Assert.Equal(("scene GamePlay", 4), (Scene, PlayerPrefs.GetInt("LevelSelect")));
         Assert.Equal("scene MainMenu", Play("killed", "Home").Last(line => line.StartsWith("scene ")));
-    }
-
-    [Fact]
-    public void Results_share_mails_the_store_page()
-    {
-        StartLevel(0, 0);
-        Play("killed");
-        Assert.Equal(new[] { "sound click", "open mailto:?body=" + GameStorePage }, Play("share"));
     }
 
     [Fact]
