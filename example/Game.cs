@@ -90,7 +90,7 @@ public static class Game
         var selection = Add<LevelSelectionScript>("level selection");
         selection.buttonAS = Add<AudioSource>("level audio");
         selection.bulletimpact = Clip("click");
-        selection.locks = LevelKills.Select((kills, level) => new GameObject("lock " + level)).ToArray();
+        selection.locks = Enumerable.Range(0, 20).Select(level => new GameObject("lock " + level)).ToArray();
         Add<Text>("coins").gameObject.AddComponent<TotalCoinsScript1>();
     }
 
