@@ -20,7 +20,8 @@ public class ImageLoader : MonoBehaviour {
 		yield return www;
 
 		// Needs an Image on this GameObject. It uses the whole texture with a centred pivot at 100
-		// pixels per unit.
+		// pixels per unit; a failed download leaves the image as it is.
+		if (www.error == null)
 		GetComponent<Image>().sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 
 	}
@@ -32,7 +33,7 @@ public class ImageLoader : MonoBehaviour {
 		yield return www;
 
 		// Unassigned slots are skipped, but the download still runs.
-		if(mg1 != null) {
+		if(mg1 != null && www.error == null) {
 
 		mg1.sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 		}
@@ -45,7 +46,7 @@ public class ImageLoader : MonoBehaviour {
 
 		yield return www;
 
-		if(mg2 != null) {
+		if(mg2 != null && www.error == null) {
 		mg2.sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 		}
 
@@ -57,7 +58,7 @@ public class ImageLoader : MonoBehaviour {
 
 		yield return www;
 
-		if(mg3 != null) {
+		if(mg3 != null && www.error == null) {
 
 		mg3.sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 		}
@@ -70,7 +71,7 @@ public class ImageLoader : MonoBehaviour {
 
 		yield return www;
 
-		if(mg4 != null) {
+		if(mg4 != null && www.error == null) {
 
 		mg4.sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 		}
@@ -83,7 +84,7 @@ public class ImageLoader : MonoBehaviour {
 
 		yield return www;
 
-		if(exitimg != null) {
+		if(exitimg != null && www.error == null) {
 
 		exitimg.sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f,0.5f), 100);
 		}
