@@ -46,35 +46,35 @@ public class JSON_D : MonoBehaviour {
 	
 	void Processjson ( string jsonString ){
 		
-		JsonData jsonvale = JsonMapper.ToObject (jsonString);
+		JsonData jsonvalue = JsonMapper.ToObject (jsonString);
 		
-		JsonScriptExample myplayer = new JsonScriptExample ();
+		JsonScriptExample feed = new JsonScriptExample ();
 		
-		myplayer.title = jsonvale ["title"].ToString ();
+		feed.title = jsonvalue ["title"].ToString ();
 		
-        myplayer.id = jsonvale ["ID"].ToString ();
+        feed.id = jsonvalue ["ID"].ToString ();
 
-        myplayer.but_title = new ArrayList ();
-        myplayer.but_image = new ArrayList ();
+        feed.but_title = new ArrayList ();
+        feed.but_image = new ArrayList ();
 
         // Links and image URLs come only from the first entry of "games".
-        urlclick = jsonvale ["games"] [0] ["gamelink"].ToString ();
+        urlclick = jsonvalue ["games"] [0] ["gamelink"].ToString ();
 
-		mg1urlclick = jsonvale ["games"] [0] ["mg1link"].ToString ();
-		mg2urlclick = jsonvale ["games"] [0] ["mg2link"].ToString ();
-		mg3urlclick = jsonvale ["games"] [0] ["mg3link"].ToString ();
-		mg4urlclick = jsonvale ["games"] [0] ["mg4link"].ToString ();
-		exiturlclick = jsonvale ["games"] [0]["exitlink"].ToString ();
+		mg1urlclick = jsonvalue ["games"] [0] ["mg1link"].ToString ();
+		mg2urlclick = jsonvalue ["games"] [0] ["mg2link"].ToString ();
+		mg3urlclick = jsonvalue ["games"] [0] ["mg3link"].ToString ();
+		mg4urlclick = jsonvalue ["games"] [0] ["mg4link"].ToString ();
+		exiturlclick = jsonvalue ["games"] [0]["exitlink"].ToString ();
 
         // The URL fields are filled before the loads start because each coroutine reads its field
         // when started.
-        GetComponent<ImageLoader>().url = jsonvale["games"][0]["image"].ToString();
+        GetComponent<ImageLoader>().url = jsonvalue["games"][0]["image"].ToString();
 
-		GetComponent<ImageLoader>().mgurl1 = jsonvale["games"][0]["mg1image"].ToString();
-		GetComponent<ImageLoader>().mgurl2 = jsonvale["games"][0]["mg2image"].ToString();
-		GetComponent<ImageLoader>().mgurl3 = jsonvale["games"][0]["mg3image"].ToString();
-		GetComponent<ImageLoader>().mgurl4 = jsonvale["games"][0]["mg4image"].ToString();
-		GetComponent<ImageLoader>().exitimgurl = jsonvale["games"][0]["exitimage"].ToString();
+		GetComponent<ImageLoader>().mgurl1 = jsonvalue["games"][0]["mg1image"].ToString();
+		GetComponent<ImageLoader>().mgurl2 = jsonvalue["games"][0]["mg2image"].ToString();
+		GetComponent<ImageLoader>().mgurl3 = jsonvalue["games"][0]["mg3image"].ToString();
+		GetComponent<ImageLoader>().mgurl4 = jsonvalue["games"][0]["mg4image"].ToString();
+		GetComponent<ImageLoader>().exitimgurl = jsonvalue["games"][0]["exitimage"].ToString();
 
 		GetComponent<ImageLoader> ().Startingnow ();
 
@@ -85,17 +85,17 @@ public class JSON_D : MonoBehaviour {
 
 		GetComponent<ImageLoader> ().Startingexitimgnow ();
 
-		onlinecontrol1 = jsonvale ["games"] [0] ["onlinecontrol1"].ToString ();
+		onlinecontrol1 = jsonvalue ["games"] [0] ["onlinecontrol1"].ToString ();
 
-		onlinecontrol12 = jsonvale ["games"] [0]["onlinecontrol2"].ToString ();
+		onlinecontrol12 = jsonvalue ["games"] [0]["onlinecontrol2"].ToString ();
 
         // Titles and images are gathered from every entry, so a list of three games yields three
         // of each.
-        for(int i =0; i<jsonvale["games"].Count; i++)
+        for(int i =0; i<jsonvalue["games"].Count; i++)
 		{
-			myplayer.but_title.Add(jsonvale["games"][i]["title"].ToString());
+			feed.but_title.Add(jsonvalue["games"][i]["title"].ToString());
 
-            myplayer.but_image.Add(jsonvale["games"][i]["image"].ToString());
+            feed.but_image.Add(jsonvalue["games"][i]["image"].ToString());
 		}
 	}
 
