@@ -41,9 +41,9 @@ public class GameControllerScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        int a = Random.Range(0, playerpos.Length);
-        playerobj.transform.position = playerpos[a].transform.position;
-        playerobj.transform.rotation = playerpos[a].transform.rotation;
+        int spawn = Random.Range(0, playerpos.Length);
+        playerobj.transform.position = playerpos[spawn].transform.position;
+        playerobj.transform.rotation = playerpos[spawn].transform.rotation;
 
 
         // Reset so the results screen reports a failure with zero kills unless LevelComplete later
